@@ -1,0 +1,20 @@
+namespace GoogleMobileAds.Common
+{
+    /// <summary>
+    /// One callback per ad lifecycle event. Only a failed load carries a message.
+    /// </summary>
+    internal interface IAdListener
+    {
+        void FireAdLoaded();
+
+        void FireAdFailedToLoad(string message);
+
+        void FireAdOpened();
+
+        void FireAdClosing();
+
+        void FireAdClosed();
+
+        void FireAdLeftApplication();
+    }
+}
