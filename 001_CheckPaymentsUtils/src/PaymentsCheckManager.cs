@@ -164,7 +164,7 @@ namespace CheckPaymentsUtils
         /// Таймер для проверки новых платежей
         /// </summary>
         /// <param name="stateInfo"></param>
-        internal static void TicketPayment(Object stateInfo)
+        internal static void TicketPayment(object stateInfo)
         {
             if (pays.Count > 0)
             {

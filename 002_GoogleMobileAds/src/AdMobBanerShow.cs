@@ -1,3 +1,4 @@
+using DRADELOR.Events;
 using GoogleMobileAds.Api;
 using UnityEngine;
 
@@ -36,6 +37,9 @@ public class AdMobBanerShow : MonoBehaviour
     {
         skin = Resources.Load("GUI/MyGUISkin", typeof(GUISkin)) as GUISkin;
         BG_Banner = GameObject.Find("MobPanel");
+        BG_Banner.transform.FindChild("b_Buy").GetComponent<BasicControl>().addEventListener(DRADELOR_Event.BUTTON_CLICK, (target, args) => Close1());
+        BG_Banner.transform.FindChild("b_Close").GetComponent<BasicControl>().addEventListener(DRADELOR_Event.BUTTON_CLICK, (target, args) => Close2());
+        IAPPManager.Init();
 
         // Scale factors against an 800x460 layout. The close button uses dpi_x for both width and
         // height.

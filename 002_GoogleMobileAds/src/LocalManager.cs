@@ -4,6 +4,8 @@ using System.Collections.Generic;
 public static class LocalManager
 {
 	private static Dictionary<string, string> local = new Dictionary<string, string>();
+
+	static LocalManager () { Init (); }
 	
 	public static void Init ()
 	{

@@ -11,11 +11,11 @@ public class StringLocalizationEnd : MonoBehaviour {
   }
 
   /// <summary>
-  /// Any result other than RES_WIN shows the lose text.
+  /// Any result other than WIN shows the lose text.
   /// </summary>
   public void ReUpdate(UI_Center_Menu.RESULT r)
   {
-    if (r == UI_Center_Menu.RESULT.RES_WIN)
+    if (r == UI_Center_Menu.RESULT.WIN)
     {
       label.text = LocalManager.GetText("win");
     }

@@ -234,6 +234,11 @@ public class obj_Tower : MonoBehaviour
     }
   }
 
+  void OnClick()
+  {
+    GamePlayManager.TowerClick(this);
+  }
+
   public void SetAttack()
   {
     isAttack = true;

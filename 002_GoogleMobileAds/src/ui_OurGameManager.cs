@@ -97,7 +97,14 @@ public class ui_OurGameManager : MonoBehaviour
 	
 	void GenerateIndicators ()
 	{
-		
+		for (int i = 0; i < screenQuantity; i++) {
+			GameObject ind = (GameObject)Instantiate (indicator);
+			ind.transform.parent = transform;
+			ind.transform.localPosition = new Vector3 (30 * i, 0, 0);
+			ind.transform.localScale = new Vector3 (1, 1, 1);
+			ind.GetComponent<ui_indicator> ().InitIndicator (i);
+		}
+		UpdateScrollIndicator (0);
 	}
 	
 	/// <summary>
