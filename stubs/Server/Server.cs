@@ -140,7 +140,7 @@ public class StubServer
     static void Send(Stream s, int code, string reason, string type, byte[] body)
     {
         var head = Encoding.ASCII.GetBytes("HTTP/1.1 " + code + " " + reason + "\r\nContent-Type: " + type +
-            "\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n");
+            "\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\nProxy-Connection: close\r\n\r\n");
         s.Write(head, 0, head.Length);
         s.Write(body, 0, body.Length);
         s.Flush();
