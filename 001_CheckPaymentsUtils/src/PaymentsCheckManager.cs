@@ -80,8 +80,8 @@ namespace CheckPaymentsUtils
                 if (product_id != "" && receiptData != "" && quantry != 0)
                 {
                     mdl_Pay_IOS pay = new mdl_Pay_IOS(product_id, receiptData, _APP_KEY, _APP_BUNDLE, quantry);
-                    pay.Check();
                     pays.Add(pay.PaymentGuId, pay);
+                    pay.Check();
                     return pay.PaymentGuId;
                 }
                 else
@@ -102,8 +102,8 @@ namespace CheckPaymentsUtils
                 if (product_id != "" && purchaseToken != "")
                 {
                     mdl_Pay_Google pay = new mdl_Pay_Google(product_id, purchaseToken, _APP_KEY, _APP_BUNDLE, quantry);
-                    pay.Check();
                     pays.Add(pay.PaymentGuId, pay);
+                    pay.Check();
                     return pay.PaymentGuId;
                 }
                 else
@@ -173,8 +173,8 @@ namespace CheckPaymentsUtils
                 {
                     pays.Remove(pay.PaymentGuId);//удаляем для того 
                     //чтобы не повторялся запрос
-                    pay.Check();
                     pays.Add(pay.PaymentGuId, pay);
+                    pay.Check();
                 }
             }
         }
