@@ -15,6 +15,7 @@ public static class Program
 
     public static int Main(string[] args)
     {
+        Console.OutputEncoding = new UTF8Encoding(false);
         Host.Reset();
         bool payments = args.Length > 0 && args[0] == "payments";
         if (payments)
