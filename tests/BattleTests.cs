@@ -96,7 +96,7 @@ public class BattleTests : GameTest
 
         Assert.Equal(new Vector3(0, 0, -30), GameObject.Find("CenterMenu").transform.localPosition);
         Assert.Equal("ua_win", Get<UISprite>("CenterMenu/face").spriteName);
-        Assert.Equal(LocalManager.GetText("win"), Get<UILabel>("CenterMenu/LabelText").text);
+        Assert.Equal("Victory", Get<UILabel>("CenterMenu/LabelText").text);
         Assert.Equal("end_win", MusicManager.music.clip.name);
         Assert.Equal(1, PlayerPrefs.GetInt("LevelComplit_" + 2));
         Assert.Equal(new[] { 1, 1, 1, 0 }, new[] { StatisticWork.WonTimes, StatisticWork.PlaysLevels, StatisticWork.EnemyTowersCaptured, StatisticWork.LostTimes });
@@ -122,7 +122,7 @@ public class BattleTests : GameTest
         Host.Run(30f);
 
         Assert.Equal("ua_lose", Get<UISprite>("CenterMenu/face").spriteName);
-        Assert.Equal(LocalManager.GetText("lose"), Get<UILabel>("CenterMenu/LabelText").text);
+        Assert.Equal("Defeat", Get<UILabel>("CenterMenu/LabelText").text);
         Assert.Equal("end_lose", MusicManager.music.clip.name);
         Assert.Equal(1, StatisticWork.LostTimes);
         Assert.Equal(1, StatisticWork.TowersLost);

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Threading;
 using UnityEngine;
@@ -16,6 +17,7 @@ public abstract class GameTest : IDisposable
 
     protected GameTest()
     {
+        Thread.CurrentThread.CurrentUICulture = new CultureInfo("en-US");
         Host.Reset(prefs);
         Console.SetOut(TextWriter.Synchronized(log));
     }

@@ -14,10 +14,13 @@ public class MenuMusicTextTests : GameTest
         Host.Frame();
     }
 
+    /// <summary>LocalManager as the game first loads it, in the current language.</summary>
+    static void Load() { typeof(LocalManager).TypeInitializer.Invoke(null, null); }
+
     public override void Dispose()
     {
         Thread.CurrentThread.CurrentUICulture = culture;
-        LocalManager.Init();
+        Load();
         base.Dispose();
     }
 
@@ -103,7 +106,7 @@ public class MenuMusicTextTests : GameTest
     public void LabelsFollowTheSystemLanguage(string language, string move, string win, string title)
     {
         Thread.CurrentThread.CurrentUICulture = new CultureInfo(language);
-        LocalManager.Init();
+        Load();
         StartLevel();
         Assert.Equal(move, Get<UILabel>("t_move").text);
         Assert.Equal(title, Get<UILabel>("Title").text);
