@@ -106,7 +106,7 @@ namespace UnityEngine
                 foreach (string line in File.ReadAllLines(file))
                 {
                     string[] kv = line.Split(' ');
-                    if (kv.Length == 2) values[Uri.UnescapeDataString(kv[0])] = Uri.UnescapeDataString(kv[1]);
+                    if (kv.Length == 2) values[Unescape(kv[0])] = Unescape(kv[1]);
                 }
             }
         }
@@ -116,9 +116,12 @@ namespace UnityEngine
             lock (values)
             {
                 values[key] = value;
-                File.WriteAllLines(file, values.Select(p => Uri.EscapeDataString(p.Key) + " " + Uri.EscapeDataString(p.Value)));
+                File.WriteAllLines(file, values.Select(p => Escape(p.Key) + " " + Escape(p.Value)));
             }
         }
+
+        static string Escape(string s) { return s.Replace("%", "%25").Replace(" ", "%20").Replace("\n", "%0A").Replace("\r", "%0D"); }
+        static string Unescape(string s) { return s.Replace("%20", " ").Replace("%0A", "\n").Replace("%0D", "\r").Replace("%25", "%"); }
 
         static string Get(string key) { lock (values) { string v; return values.TryGetValue(key, out v) ? v : null; } }
 
@@ -184,7 +187,6 @@ namespace UnityEngine
     /// <summary>Downloads with WebClient on a worker thread, so http_proxy is honoured.</summary>
     public class WWW
     {
-        readonly Thread thread;
         volatile bool done;
         byte[] bytes;
         string err;
@@ -193,17 +195,19 @@ namespace UnityEngine
         public WWW(string url)
         {
             this.url = url;
-            thread = new Thread(() =>
+            WebClient wc = new WebClient();
+            wc.DownloadDataCompleted += (o, e) =>
             {
-                try { using (WebClient wc = new WebClient()) bytes = wc.DownloadData(url); }
-                catch (Exception e) { err = e.Message; }
+                if (e.Error != null) err = e.Error.Message; else bytes = e.Result;
                 done = true;
-            }) { IsBackground = true };
-            thread.Start();
+                wc.Dispose();
+            };
+            try { wc.DownloadDataAsync(new Uri(url)); }
+            catch (Exception e) { err = e.Message; done = true; }
             Host.downloads.Add(this);
         }
 
-        internal void Wait() { thread.Join(30000); }
+        internal void Wait() { for (int i = 0; i < 30000 && !done; i++) Thread.Sleep(1); }
         public bool isDone { get { return done; } }
         public string error { get { return done ? err : null; } }
         public string text { get { return done && bytes != null ? Encoding.UTF8.GetString(bytes) : ""; } }

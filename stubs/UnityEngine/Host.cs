@@ -79,11 +79,10 @@ namespace UnityEngine
             loading = true;
             try { Builder(name); }
             finally { loading = false; }
-            foreach (GameObject g in objects.Where(o => (object)o.transform.parent == null).ToList())
-            {
-                if (!g.kept) { Wake(g); continue; }
+            List<GameObject> roots = objects.Where(o => (object)o.transform.parent == null).ToList();
+            foreach (GameObject g in roots.Where(o => !o.kept)) Wake(g);
+            foreach (GameObject g in roots.Where(o => o.kept))
                 foreach (GameObject k in g.Tree()) foreach (Component c in k.components.ToList()) Call(c, "OnLevelWasLoaded", Application.loadedLevel);
-            }
         }
 
         public static void Run(float seconds)
@@ -165,12 +164,14 @@ namespace UnityEngine
             if (c.awoken && c.gameObject.activeInHierarchy && !c.destroyed && (!(c is Behaviour) || ((Behaviour)c).enabled)) Call(c, "OnDisable");
         }
 
-        /// <summary>Awake then OnEnable for every component of the active subtree that has not woken yet.</summary>
+        /// <summary>Awake then OnEnable for each component of the active subtree that has not woken yet, OnEnable again for the others.</summary>
         internal static void Wake(GameObject root)
         {
             foreach (GameObject g in root.Tree().ToList())
                 if (g.activeInHierarchy)
-                    foreach (Component c in g.components.ToList()) if (!c.awoken) Awake(c);
+                    foreach (Component c in g.components.ToList())
+                        if (!c.awoken) Awake(c);
+                        else if (!(c is Behaviour) || ((Behaviour)c).enabled) Call(c, "OnEnable");
         }
 
         internal static void Awake(Component c)
@@ -221,9 +222,11 @@ namespace UnityEngine
             GameObject src = original as GameObject ?? ((Component)original).gameObject;
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
             GameObject copy = Copy(src, map);
+            // As Unity serializes: the engine's own state, and a script's public and [SerializeField] fields.
             foreach (KeyValuePair<Object, Object> p in map.Where(p => p.Key is Component && !(p.Key is Transform)))
                 for (Type t = p.Key.GetType(); t != typeof(Component); t = t.BaseType)
-                    foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                        .Where(f => f.IsPublic || f.IsDefined(typeof(SerializeField), false) || t.Assembly == typeof(Host).Assembly))
                     {
                         object v = f.GetValue(p.Key);
                         Object o = v as Object, mapped;
