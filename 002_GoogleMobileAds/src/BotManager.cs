@@ -13,6 +13,7 @@ public class BotManager : MonoBehaviour {
 
 	void Awake () {
 		bot_side = GamePlayManager.PlayerSide == SIDE_TYPE.ST_RU ? SIDE_TYPE.ST_UA : SIDE_TYPE.ST_RU;
+		last_time = Time.time;
 	}
 
 	void Update () {
