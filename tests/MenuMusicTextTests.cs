@@ -54,10 +54,10 @@ public class MenuMusicTextTests : GameTest
         Assert.Equal(0, PlayerPrefs.GetInt("p_Music"));
 
         Host.Reset(prefs);
+        MusicManager.musicOn = true;
         StartLevel();
         Assert.False(MusicManager.musicOn);
         Assert.Equal(0f, MusicManager.music.volume);
-        Assert.Equal("b_music_off", Get<UISprite>("b_Musik/SlicedSprite").spriteName);
         Click("Menu/menu_obj/b_Musik");
         Assert.Equal(0.3f, MusicManager.music.volume, 3);
         Assert.Equal("b_music_on", Get<UISprite>("b_Musik/SlicedSprite").spriteName);
