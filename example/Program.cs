@@ -57,7 +57,7 @@ public static class Program
                 g.SendMessage("OnClick");
                 break;
             case "gui": Host.ClickGUI(Number(w[1]), Number(w[2])); break;
-            case "press": Host.SetMouse(true, Number(w[1]), Number(w[2])); break;
+            case "press":
             case "move": Host.SetMouse(true, Number(w[1]), Number(w[2])); break;
             case "release": Host.SetMouse(false, Number(w[1]), Number(w[2])); break;
             case "show":

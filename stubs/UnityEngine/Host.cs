@@ -74,12 +74,12 @@ namespace UnityEngine
         public static void LoadLevelNow(string name)
         {
             pendingLevel = null;
-            foreach (GameObject g in objects.Where(o => !o.kept && (object)o.transform.parent == null).ToList()) Remove(g, true);
+            foreach (GameObject g in Roots().Where(o => !o.kept)) Remove(g, true);
             Application.loadedLevelName = name;
             loading = true;
             try { Builder(name); }
             finally { loading = false; }
-            List<GameObject> roots = objects.Where(o => (object)o.transform.parent == null).ToList();
+            GameObject[] roots = Roots();
             foreach (GameObject g in roots.Where(o => !o.kept)) Wake(g);
             foreach (GameObject g in roots.Where(o => o.kept))
                 foreach (GameObject k in g.Tree()) foreach (Component c in k.components.ToList()) Call(c, "OnLevelWasLoaded", Application.loadedLevel);
@@ -130,7 +130,7 @@ namespace UnityEngine
         /// <summary>Quits as Unity does: every object is destroyed, so OnDestroy runs.</summary>
         public static void Quit()
         {
-            foreach (GameObject g in objects.Where(o => (object)o.transform.parent == null).ToList()) Remove(g, true);
+            foreach (GameObject g in Roots()) Remove(g, true);
         }
 
         static bool Runs(Component c)
