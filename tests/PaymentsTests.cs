@@ -50,9 +50,17 @@ public class PaymentsTests : GameTest
         Thread.Sleep(200);
     }
 
+    static void Tick()
+    {
+        typeof(PaymentsCheckManager).GetMethod("TicketPayment", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { null });
+    }
+
     [Fact]
     public void InitNeedsAKeyAndABundle()
     {
+        PaymentsCheckManager.isPaymentFailEvent -= Fail;
+        PaymentsCheckManager.Init("", "com.bundle");
+        PaymentsCheckManager.isPaymentFailEvent += Fail;
         PaymentsCheckManager.Init("", "com.bundle");
         Assert.False(PaymentsCheckManager.IsInit);
         Assert.Equal("ps_ERR_NO_VALID_PARAMS  ", failed.Single());
@@ -107,14 +115,21 @@ public class PaymentsTests : GameTest
     }
 
     [Fact]
-    public void WithoutTheServerAPaymentStaysAndIsSentAgainInTheNextRun()
+    public void WithoutTheServerPaymentsStayAreSentInTurnAndAgainInTheNextRun()
     {
         server.Stop();
         Init();
         string id = PaymentsCheckManager.AddGooglePay("p1", "paid-token");
         WaitFor(() => failed.Count == 1);
         Assert.Equal("ps_ERR_NO_INTERNET " + id + " p1", failed.Single());
-        Assert.Equal(1, PaymentsCheckManager.GetCountOfUntestedPayments);
+        string other = PaymentsCheckManager.AddGooglePay("p2", "t2");
+        WaitFor(() => failed.Count == 2);
+        Tick();
+        WaitFor(() => failed.Count == 3);
+        Tick();
+        WaitFor(() => failed.Count == 4);
+        Assert.Equal(new[] { id, other }, failed.Skip(2).Select(f => f.Split(' ')[1]));
+        Assert.Equal(2, PaymentsCheckManager.GetCountOfUntestedPayments);
         Host.Quit();
 
         NewRun();
@@ -124,7 +139,7 @@ public class PaymentsTests : GameTest
         Init();
         Host.Frame();
         Assert.Equal("p1", PaymentsCheckManager.GetNoCkeckPayment()[id]);
-        typeof(PaymentsCheckManager).GetMethod("TicketPayment", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { null });
+        Tick();
         WaitFor(() => done.Count == 1);
         Assert.Equal("ps_PAY_IS_DONE " + id + " p1", done.Single());
         again.Stop();

@@ -14,6 +14,8 @@ namespace CheckPaymentsUtils
         internal static TimerCallback tcb = new TimerCallback(TicketPayment);
         internal static Timer _timer = new Timer(tcb, autoEvent, 1000, 60000);
         static Dictionary<string, IPay> pays = new Dictionary<string, IPay>();
+        //Платежи меняют таймер, ответы сервера и игра из разных потоков
+        static readonly object paysLock = new object();
         static string _APP_KEY = "";
         static string _APP_BUNDLE = "";
         static bool _isInit = false;
@@ -22,13 +24,13 @@ namespace CheckPaymentsUtils
             add { _isPaymentDoneEventListeners += value; }
             remove { _isPaymentDoneEventListeners -= value; }
         }
-        static IsPaymentMsg _isPaymentDoneEventListeners;
+        static IsPaymentMsg _isPaymentDoneEventListeners = delegate { };
         public static event IsPaymentMsg isPaymentFailEvent
         {
             add { _isPaymentFailEventListeners += value; }
             remove { _isPaymentFailEventListeners -= value; }
         }
-        static IsPaymentMsg _isPaymentFailEventListeners;
+        static IsPaymentMsg _isPaymentFailEventListeners = delegate { };
         public static int GetCountOfUntestedPayments
         {
             get
@@ -51,6 +53,7 @@ namespace CheckPaymentsUtils
         public static Dictionary<string, string> GetNoCkeckPayment()
         {
             Dictionary<string, string> list = new Dictionary<string, string>();
+            lock (paysLock)
             foreach (var d in pays)
             {
                 list.Add(d.Value.PaymentGuId, d.Value.ProductId);
@@ -80,7 +83,7 @@ namespace CheckPaymentsUtils
                 if (product_id != "" && receiptData != "" && quantry != 0)
                 {
                     mdl_Pay_IOS pay = new mdl_Pay_IOS(product_id, receiptData, _APP_KEY, _APP_BUNDLE, quantry);
-                    pays.Add(pay.PaymentGuId, pay);
+                    lock (paysLock) pays.Add(pay.PaymentGuId, pay);
                     pay.Check();
                     return pay.PaymentGuId;
                 }
@@ -102,7 +105,7 @@ namespace CheckPaymentsUtils
                 if (product_id != "" && purchaseToken != "")
                 {
                     mdl_Pay_Google pay = new mdl_Pay_Google(product_id, purchaseToken, _APP_KEY, _APP_BUNDLE, quantry);
-                    pays.Add(pay.PaymentGuId, pay);
+                    lock (paysLock) pays.Add(pay.PaymentGuId, pay);
                     pay.Check();
                     return pay.PaymentGuId;
                 }
@@ -124,6 +127,7 @@ namespace CheckPaymentsUtils
         internal static string SaveNotCheckedPayments()
         {
             string text_data = " ";
+            lock (paysLock)
             foreach (var p in pays.Values)
             {
                 text_data += (";" + p.ToStr());
@@ -141,6 +145,7 @@ namespace CheckPaymentsUtils
             string[] payments_data_arr = new string[] { };
             mdl_Pay_IOS ios;
             mdl_Pay_Google google;
+            lock (paysLock)
             foreach (string s in payments_arr)
             {
                 payments_data_arr = s.Split(',');
@@ -149,12 +154,12 @@ namespace CheckPaymentsUtils
                     case "ios":
                         ios = new mdl_Pay_IOS();
                         ios.FromStr(payments_data_arr);
-                        pays.Add(ios.PaymentGuId, ios);
+                        pays[ios.PaymentGuId] = ios;
                         break;
                     case "google":
                         google = new mdl_Pay_Google();
                         google.FromStr(payments_data_arr);
-                        pays.Add(google.PaymentGuId, google);
+                        pays[google.PaymentGuId] = google;
                         break;
                 }
             }
@@ -166,6 +171,7 @@ namespace CheckPaymentsUtils
         /// <param name="stateInfo"></param>
         internal static void TicketPayment(object stateInfo)
         {
+            lock (paysLock)
             if (pays.Count > 0)
             {
                 IPay pay = pays.Values.First();
@@ -173,6 +179,8 @@ namespace CheckPaymentsUtils
                 {
                     pays.Remove(pay.PaymentGuId);//удаляем для того 
                     //чтобы не повторялся запрос
+                    //(в новом словаре он встает в конец, и следующий тик проверит другой платеж)
+                    pays = new Dictionary<string, IPay>(pays);
                     pays.Add(pay.PaymentGuId, pay);
                     pay.Check();
                 }
@@ -180,6 +188,7 @@ namespace CheckPaymentsUtils
         }
         internal static void PaymentMsg(PayStatus payStatus, string guid)
         {
+            lock (paysLock)
             switch (payStatus)
             {
                 case PayStatus.ps_PAY_IS_DONE:
