@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using CB_Managers.MEnum;
 using UnityEngine;
 using Xunit;
@@ -31,6 +33,11 @@ public class BattleTests : GameTest
         Click("Menu/menu_obj/b_Open_Menu");
         Host.Run(4f);
         Assert.Equal("22", Counter("Tower_UA"));
+
+        Tower("Tower_UA").inside_count = 0;
+        Tower("Tower_RU").inside_count = 0;
+        MapManager.UpdateCharCountInGame();
+        Assert.Equal(364f, GameObject.Find("GamePoint/lp_l").transform.localScale.x, 2);
     }
 
     [Fact]
@@ -159,16 +166,42 @@ public class BattleTests : GameTest
         Assert.Equal(new[] { 1, 0, 1 }, new[] { StatisticWork.LostTimes, StatisticWork.WonTimes, StatisticWork.PlaysLevels });
     }
 
-    [Fact]
-    public void NextAfterTheCampaignsLastLevelShowsTheVictoryBanner()
+    void WinAndPressNext(string level)
     {
-        StartLevel("Level_3");
+        StartLevel(level);
         Tower("Tower_RU").side = SIDE_TYPE.ST_UA;
         MapManager.CheckEnd();
         Click("CenterMenu/b_Next");
+    }
+
+    [Fact]
+    public void NextAfterTheCampaignsLastLevelShowsTheVictoryBanner()
+    {
+        WinAndPressNext("Level_3");
         Assert.Equal("Level_3", Application.loadedLevelName);
         Assert.NotNull(GameObject.Find("CenterMenu/WinGameBanner(Clone)"));
         Assert.Equal(3, PlayerPrefs.GetInt("LevelComplit_" + 4));
+
+        GamePlayManager.ua_next_lvl = new List<int> { 1, 2 };
+        try
+        {
+            WinAndPressNext("Level_2");
+            Assert.Equal("Level_2", Application.loadedLevelName);
+            Assert.NotNull(GameObject.Find("CenterMenu/WinGameBanner(Clone)"));
+        }
+        finally { GamePlayManager.ua_next_lvl = new List<int> { 1, 2, 3 }; }
+    }
+
+    [Fact]
+    public void PlayTimeCountsOnlyTheLevelBeingPlayed()
+    {
+        StartLevel("Level_1");
+        Click("Menu/menu_obj/b_Restart");
+        Host.Frame();
+        Thread.Sleep(1500);
+        Tower("Tower_RU").side = SIDE_TYPE.ST_UA;
+        MapManager.CheckEnd();
+        Assert.Equal(1, StatisticWork.FastestLevelSeconds);
     }
 
     [Fact]

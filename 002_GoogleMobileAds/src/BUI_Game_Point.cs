@@ -34,12 +34,12 @@ public class BUI_Game_Point : MonoBehaviour {
 		int m = l + r;
 
 		// Each side's percentage of all units; with 30 and 10 units the left gets 75 and the right
-		// 25. When both counts are zero, m is zero.
-		float dl = (float)l*100 / m;
-		float dr = (float)r*100 / m;
+		// 25. When both counts are zero, each side gets half.
+		float dl = m == 0 ? 50 : (float)l*100 / m;
+		float dr = m == 0 ? 50 : (float)r*100 / m;
 
 		// The percentage becomes sprite width: 75 percent gives 7.28 * 75 = 546, so the two bars
-		// together always span 728 units when m is nonzero.
+		// together always span 728 units.
 		float sl = 7.28f * dl;
 		float sr = 7.28f * dr;
 		ls.transform.localScale = new Vector3 (sl, 32f, 1f);

@@ -111,6 +111,11 @@ public class MapManager : MonoBehaviour {
 		MusicManager.isSoundChange -= HandleisSoundChange;
 	}
 	
+	void OnDestroy()
+	{
+		playTime.Dispose();
+	}
+	
 	
 	void Awake(){
 		
@@ -269,24 +274,24 @@ public class MapManager : MonoBehaviour {
 			IsShowed = true;
 			
 			StatisticWork.LostTimes++;
-			GetStatistics();
+			GetStatistics(false);
 		}else if(enemies==0 && !IsShowed){
 			center_menu.Show(UI_Center_Menu.RESULT.WIN);
 			IsShowed = true;
 			
 			StatisticWork.WonTimes++;
-			GetStatistics();
+			GetStatistics(true);
 		}
 		
 	}
 	
-	private static void GetStatistics(){
+	private static void GetStatistics(bool won){
 		playTime.Dispose();
 		StatisticWork.PlaysLevels++;
 		obj_Tower.statisticsCount();
-		// A stored value of 0 means there is no record yet, so the first finished level always
-		// sets it.
-		if(StatisticWork.FastestLevelSeconds > FastestTime || StatisticWork.FastestLevelSeconds == 0){
+		// Only a won level counts. A stored value of 0 means there is no record yet, so the first
+		// won level always sets it.
+		if(won && (StatisticWork.FastestLevelSeconds > FastestTime || StatisticWork.FastestLevelSeconds == 0)){
 			StatisticWork.FastestLevelSeconds = FastestTime;
 			StatisticWork.FastestLevelName = Application.loadedLevelName;
 			FastestTime = 0;

@@ -67,10 +67,9 @@ public class UI_Center_Menu : MonoBehaviour {
 		}else if(target == b_Next){
 			if(curent_result == RESULT.WIN){
 
-				// Zero means the current level is last in the RU list, so the victory banner is
-				// shown instead of loading another level. The RU list is used whichever side the
-				// player chose.
-				if(GetNextLoadLvl(GamePlayManager.ru_next_lvl)!=0){
+				// Zero means the current level is last in the player's side's list, so the victory
+				// banner is shown instead of loading another level.
+				if(next_load_lvl!=0){
 					Application.LoadLevel ("Level_"+next_load_lvl);
 				}else{
 					Debug.Log ("End of a game");

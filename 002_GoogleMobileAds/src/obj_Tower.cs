@@ -310,7 +310,7 @@ public class obj_Tower : MonoBehaviour
   /// </summary>
   int GetCount(int curent)
   {
-    if (curent > 8)
+    if (curent > 9)
     {
       return 9;
     }
