@@ -70,6 +70,12 @@ public class OurGamesTests : GameTest
         Assert.Contains("Supports by p_iOS Costs: 1.89", Log);
         Assert.Equal(8, OurGameManager.GetAppList().Count);
         Assert.Equal(File.ReadAllText(Path.Combine(folder, "apps.xml")), PlayerPrefs.GetString("OurGameXMLConfig"));
+        string cached = PlayerPrefs.GetString("OurGameXMLConfig");
+        File.WriteAllText(Path.Combine(folder, "apps.xml"), "<apps><app id=\"1\"");
+        Host.ClickGUI(20, 20);
+        Host.Frame();
+        Assert.Equal(cached, PlayerPrefs.GetString("OurGameXMLConfig"));
+        Assert.Equal(8, OurGameManager.GetAppList().Count);
 
         Catalogue(2);
         server.Stop();
@@ -78,7 +84,7 @@ public class OurGamesTests : GameTest
         Host.ClickGUI(20, 20);
         Host.Frame();
         Assert.Equal(8, OurGameManager.GetAppList().Count);
-        Assert.Equal(2, Log.Split('\n').Count(l => l.StartsWith("Name of the app Game 8")));
+        Assert.Equal(3, Log.Split('\n').Count(l => l.StartsWith("Name of the app Game 8")));
     }
 
     [Fact]
@@ -136,6 +142,20 @@ public class OurGamesTests : GameTest
         Host.Run(0.5f);
         Assert.Equal(0f, GameObject.Find("OurGames/GridView/Grid").transform.localPosition.x, 3);
         Assert.Equal(new[] { true, false }, lights.Select(l => l.color.b > 0.9f));
+    }
+
+    [Fact]
+    public void AQuickTapAfterASwipeTurnsNoPage()
+    {
+        Catalogue(13);
+        StartMenu();
+        Drag(500, 200);
+        Host.SetMouse(true, 300, 300);
+        Host.Frame();
+        Host.SetMouse(false, 300, 300);
+        Host.Frame();
+        Host.Run(1f);
+        Assert.Equal(-600f, GameObject.Find("OurGames/GridView/Grid").transform.localPosition.x);
     }
 
     [Fact]

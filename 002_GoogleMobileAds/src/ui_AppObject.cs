@@ -35,6 +35,7 @@ public class ui_AppObject : MonoBehaviour
 		} else {			
 			Debug.Log (imga.error);
 		}
+		imga.Dispose ();
 	}
 	
 	private void OnClick() {

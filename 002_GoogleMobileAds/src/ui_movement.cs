@@ -21,6 +21,7 @@ public class ui_movement : MonoBehaviour {
 	public void Update() {
 		if (Input.GetMouseButtonDown (0)) {
 			startPos = Input.mousePosition.x;
+			difference = 0;
 		} else if (Input.GetMouseButton (0)) {
 			moved = false;
 			// While held, the grid follows the pointer, offset from the current page's resting

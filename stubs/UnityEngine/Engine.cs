@@ -185,7 +185,7 @@ namespace UnityEngine
     }
 
     /// <summary>Downloads with WebClient on a worker thread, so http_proxy is honoured.</summary>
-    public class WWW
+    public class WWW : IDisposable
     {
         volatile bool done;
         byte[] bytes;
@@ -212,6 +212,7 @@ namespace UnityEngine
         public string error { get { return done ? err : null; } }
         public string text { get { return done && bytes != null ? Encoding.UTF8.GetString(bytes) : ""; } }
         public Texture2D texture { get { return new Texture2D(bytes); } }
+        public void Dispose() { bytes = null; }
     }
 
     public class AudioListener : Behaviour { }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Net;
 using System.Text;
 using System.Threading;
+using System.Xml;
 using UnityEngine;
 
 namespace OurGamesAPI
@@ -39,7 +40,7 @@ namespace OurGamesAPI
 		}
 
 		/// <summary>
-		/// Runs on a separate thread. Only a WebException is turned into a null xmla.
+		/// Runs on a separate thread. A WebException or a body that is not XML gives a null xmla.
 		/// </summary>
 		static void ThreadProc ()
 		{
@@ -53,7 +54,14 @@ namespace OurGamesAPI
 			}
 			if (xmla != null) {
 				Debug.Log("xmla != empty 0");
-				listApp = ParserAppGame.Parse (xmla, currentPl);
+				// A body that is not XML counts as a failed download, so it is not cached and the
+				// cached copy is parsed instead.
+				try {
+					listApp = ParserAppGame.Parse (xmla, currentPl);
+				} catch (XmlException) {
+					xmla = null;
+					return;
+				}
 				// The event is raised here on the worker thread, so handlers run off Unity's main
 				// thread.
 				if(appsIsLoadComplete!=null){
