@@ -165,7 +165,7 @@ namespace UnityEngine
         {
             for (; dir != null; dir = Path.GetDirectoryName(dir))
             {
-                string r = Path.Combine(dir, "002_GoogleMobileAds", "Resources");
+                string r = Path.Combine(dir, "game", "Resources");
                 if (Directory.Exists(r)) return r;
             }
             return null;
