@@ -43,8 +43,8 @@ public class AdMobBanerShow : MonoBehaviour
 
         // Scale factors against an 800x460 layout. The close button uses dpi_x for both width and
         // height.
-        dpi_x = (float)Screen.width / 800.0f;
-        dpi_y = (float)Screen.height / 460.0f;
+        dpi_x = Screen.width / 800.0f;
+        dpi_y = Screen.height / 460.0f;
 
         // The popup panel starts off-screen.
         Close2();

@@ -8,8 +8,8 @@ public class SetPosShow : MonoBehaviour {
 	void Start () {
 		// Scales against a 1024x768 reference. On a 2048x1536 screen, _x and _y are 0.5, so clip
 		// range, positions and scales double.
-		float _y= (768f/(float)Screen.height);
-		float _x= (1024f/(float)Screen.width);
+		float _y= (768f/Screen.height);
+		float _x= (1024f/Screen.width);
 		float _scaleX=transform.localScale.x*_x;
 		float _scaleY=transform.localScale.y*_y;
 		GetComponent<UIPanel>().clipRange = new Vector4(GetComponent<UIPanel>().clipRange.x/_x, GetComponent<UIPanel>().clipRange.y/_y, GetComponent<UIPanel>().clipRange.z/_x, GetComponent<UIPanel>().clipRange.w/_y);

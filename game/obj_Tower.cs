@@ -29,8 +29,8 @@ public class obj_Tower : MonoBehaviour
   int lvl = 1;
   public int inside_count;
 
-  Color ru_color = (Color)new Color32(221, 255, 163, 128);
-  Color ua_color = (Color)new Color32(255, 238, 0, 128);
+  Color ru_color = new Color32(221, 255, 163, 128);
+  Color ua_color = new Color32(255, 238, 0, 128);
   Color no_color = new Color(1,1,1,.5f);
 
   public bool isProduce = true;

@@ -12,7 +12,7 @@ public class ui_panelScaler : MonoBehaviour
 			return;
 		}
 		
-		float scaleF = (float)Screen.height / min_scale_height;
+		float scaleF = Screen.height / min_scale_height;
 		transform.localScale = new Vector3 (scaleF, scaleF, 1);
 	}
 	
