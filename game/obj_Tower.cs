@@ -227,7 +227,7 @@ public class obj_Tower : MonoBehaviour
   /// </summary>
   void LevelUp()
   {
-    if (lvl < 3 && inside_count >= MapManager.GetTowerLvlUPCost(lvl))
+    if (lvl < MapManager.MAX_TOWER_LVL && inside_count >= MapManager.GetTowerLvlUPCost(lvl))
     {
       inside_count -= MapManager.GetTowerLvlUPCost(lvl);
       lvl++;
@@ -269,7 +269,7 @@ public class obj_Tower : MonoBehaviour
   {
     while (true)
     {
-      float radius = 200;
+      float radius = MapManager.MOVE_RADIUS;
       int count = GetCount(inside_count);
       for (int i = 0; i < count; i++)
       {
@@ -299,7 +299,7 @@ public class obj_Tower : MonoBehaviour
         break;
       }
      
-      yield return new WaitForSeconds(1.5f);
+      yield return new WaitForSeconds(MapManager.SPAWN_TIME);
     }
    
   }
