@@ -135,7 +135,7 @@ public class MapManager : MonoBehaviour {
 		audio = transform.gameObject.AddComponent<AudioSource>();
 		audio.playOnAwake = false;
 		audio.loop = false;
-		audio.pitch = SPAWN_TIME;
+		audio.pitch = 1.5f;
 		audio.volume = current_volume;
 		
 		MusicManager.isSoundChange += HandleisSoundChange;
@@ -309,7 +309,7 @@ public class MapManager : MonoBehaviour {
 	public static void PlayMoveSound()
 	{
 		audio.clip = GetMoveSound();
-		audio.pitch = MapManager.SPAWN_TIME;
+		audio.pitch = 1.5f;
 		audio.Play();
 	}
 }
