@@ -183,10 +183,9 @@ public class MapManager : MonoBehaviour {
 		float k = 1024f / Screen.width;
 		transform.localScale = new Vector3(transform.localScale.x /k, transform.localScale.y /k, transform.localScale.z);
 
-		tower_list = new List<obj_Tower>();
 		// Towers are collected once from the children. Towers created later are not counted by
 		// CheckEnd or GetSoldCount.
-		tower_list = transform.GetComponentsInChildren<obj_Tower>().Select(s=>s).ToList();
+		tower_list = transform.GetComponentsInChildren<obj_Tower>().ToList();
 		solder_list = new List<test_Solder>();
 		
 		

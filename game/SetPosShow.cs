@@ -10,8 +10,6 @@ public class SetPosShow : MonoBehaviour {
 		// range, positions and scales double.
 		float _y= (768f/Screen.height);
 		float _x= (1024f/Screen.width);
-		float _scaleX=transform.localScale.x*_x;
-		float _scaleY=transform.localScale.y*_y;
 		GetComponent<UIPanel>().clipRange = new Vector4(GetComponent<UIPanel>().clipRange.x/_x, GetComponent<UIPanel>().clipRange.y/_y, GetComponent<UIPanel>().clipRange.z/_x, GetComponent<UIPanel>().clipRange.w/_y);
 		for(int i=0;i<s_panel.Length;i++){
 			s_panel[i].localPosition=new Vector3(s_panel[i].localPosition.x/_x, s_panel[i].localPosition.y/_y, s_panel[i].localPosition.z);

@@ -63,8 +63,7 @@ namespace OurGamesAPI
 		static List<mdl_Platform> ParsePlatform (XmlDocument xmlDoc)
 		{
 			listPlatform = new List<mdl_Platform> ();
-			XmlDocument doc = xmlDoc;
-			XmlNodeList d_list = doc.GetElementsByTagName ("platform");
+			XmlNodeList d_list = xmlDoc.GetElementsByTagName ("platform");
 			
 			for (int i = 0; i < d_list.Count; i++) {
 				listPlatform.Add (ParsePL (d_list[i]));
