@@ -38,7 +38,7 @@ namespace CheckPaymentsUtils.Models
             this._quantry = quantry;
             ParseUrl();
         }
-        private void HandleWcDownloadStringCompleted(object sender, UploadStringCompletedEventArgs e)
+        private void HandleWcUploadStringCompleted(object sender, UploadStringCompletedEventArgs e)
         {
             _isCheked = false;
             if (e.Error == null)
@@ -167,7 +167,7 @@ namespace CheckPaymentsUtils.Models
             using (WebClient wc = new WebClient())
             {
                 _isCheked = true;
-                wc.UploadStringCompleted += new UploadStringCompletedEventHandler(HandleWcDownloadStringCompleted);
+                wc.UploadStringCompleted += new UploadStringCompletedEventHandler(HandleWcUploadStringCompleted);
                 wc.Headers[HttpRequestHeader.ContentType] = "application/x-www-form-urlencoded";
                 wc.UploadStringAsync(new Uri(_checked_url), "POST", _sendParams);
             }
