@@ -142,7 +142,7 @@ public class MapManager : MonoBehaviour {
 		
 		IsShowed = false;
 		
-		FastestTime = 0;
+		PlayedSeconds = 0;
 		// Elapsed fires once a second on a thread-pool thread, so OnTick only increments a counter
 		// and touches no Unity object.
 		playTime = new System.Timers.Timer(1000);
@@ -151,10 +151,10 @@ public class MapManager : MonoBehaviour {
 		playTime.InitializeLifetimeService();
 	}
 	
-	private static int FastestTime = 0;
+	private static int PlayedSeconds = 0;
 	private void OnTick(object source, ElapsedEventArgs e)
 	{
-		FastestTime++;
+		PlayedSeconds++;
 	}
 	
 	
@@ -290,10 +290,10 @@ public class MapManager : MonoBehaviour {
 		obj_Tower.statisticsCount();
 		// Only a won level counts. A stored value of 0 means there is no record yet, so the first
 		// won level always sets it.
-		if(won && (StatisticWork.FastestLevelSeconds > FastestTime || StatisticWork.FastestLevelSeconds == 0)){
-			StatisticWork.FastestLevelSeconds = FastestTime;
+		if(won && (StatisticWork.FastestLevelSeconds > PlayedSeconds || StatisticWork.FastestLevelSeconds == 0)){
+			StatisticWork.FastestLevelSeconds = PlayedSeconds;
 			StatisticWork.FastestLevelName = Application.loadedLevelName;
-			FastestTime = 0;
+			PlayedSeconds = 0;
 			playTime.Stop();
 		}
 	}
