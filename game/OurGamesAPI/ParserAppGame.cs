@@ -10,7 +10,7 @@ namespace OurGamesAPI
 	/// </summary>
 	public static class ParserAppGame
 	{
-		static XmlDocument dlc_xml;
+		static XmlDocument apps_xml;
 		static List<mdl_App> listApp=new List<mdl_App>();
 		static Platforms platform;
 		static List<mdl_Platform> listPlatform;
@@ -24,9 +24,9 @@ namespace OurGamesAPI
 		{
 			platform = p;
 			listApp = new List<mdl_App> ();
-			dlc_xml = new XmlDocument ();
+			apps_xml = new XmlDocument ();
 			// LoadXml sits outside the try, so malformed XML throws to the caller.
-			dlc_xml.LoadXml (xml);			
+			apps_xml.LoadXml (xml);			
 			// An error while reading items is logged, and the apps added before it are still
 			// returned.
 			try {
@@ -39,14 +39,14 @@ namespace OurGamesAPI
 		
 		static void ParseItems ()
 		{
-			XmlNodeList d_list = dlc_xml.GetElementsByTagName ("app");
+			XmlNodeList d_list = apps_xml.GetElementsByTagName ("app");
 			for (int i = 0; i < d_list.Count; i++) {
-				ParseDLC (d_list[i]);
+				ParseApp (d_list[i]);
 			}	
 				
 		}
 		
-		static void ParseDLC (XmlNode xmlNode)
+		static void ParseApp (XmlNode xmlNode)
 		{
 			mdl_App d = new mdl_App ();
 			// id must be an integer. A missing attribute or bad number stops the remaining apps.
